@@ -109,7 +109,7 @@ public class ActionBtnMapLevel : MonoBehaviour {
 
     public void ActionBtnBackClick()
     {
-		ManagerSound.Ins.PlaySoundButton ();
+		SoundController.Instance.PlaySoundEffect(Sounds.button);
         if (Endless)
         {
             GroupMain.SetActive(true);
@@ -138,13 +138,13 @@ public class ActionBtnMapLevel : MonoBehaviour {
 
     public void BtnCampageClick()
     {
-        ManagerSound.Ins.PlaySoundButton();
+        SoundController.Instance.PlaySoundEffect(Sounds.button);
         Application.LoadLevel("MapLevel");
     }
 
     public void BtnEndlessClick()
     {
-        ManagerSound.Ins.PlaySoundButton();
+        SoundController.Instance.PlaySoundEffect(Sounds.button);
         GroupMain.SetActive(false);
         StartEndless.gameObject.SetActive(true);
         PopupShop.SetActive(true);

@@ -14,6 +14,8 @@ public class LevelControler : MonoBehaviour {
     }
 
     void Start () {
+        // The counter is static, so it starts again each time a map is opened.
+        index = 1;
         SetNameLevel();
     }
 

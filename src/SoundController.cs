@@ -94,3 +94,16 @@ public class SoundController : MonoBehaviour {
 
 
 }
+
+public enum Sounds
+{
+    Danplayer,
+    Danenemy,
+    enemydie,
+    playerdie,
+    star,
+    Ready,
+    button,
+    ulti,
+    eat
+}

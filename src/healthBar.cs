@@ -393,3 +393,16 @@ public class InfoFighter
     public int Score;
     public bool Open;
 }
+
+[Serializable]
+public class ListWings
+{
+    public List<InfoWing> List = new List<InfoWing>();
+}
+
+[Serializable]
+public class InfoWing
+{
+    public int Level;
+    public bool Open;
+}

@@ -56,7 +56,7 @@ public class levelitem : MonoBehaviour {
         if (System.Convert.ToInt32(name) <= MaxLevel)
         {
             Time.timeScale = 1;
-            ManagerSound.Ins.PlaySoundButton();
+            SoundController.Instance.PlaySoundEffect(Sounds.button);
             PlayerPrefs.SetInt("statusDan", 1);
             PlayerPrefs.SetInt("levelgame", System.Convert.ToInt32(name));
             // Time scale is reset first because a paused game may have left it at zero.
