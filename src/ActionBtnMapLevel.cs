@@ -40,7 +40,8 @@ public class ActionBtnMapLevel : MonoBehaviour {
 	public List<int> listMoney ;
     void Awake()
     {
-        
+        // Once: a listener added on every OnEnable would charge a click once per opening.
+        BtnPow.onClick.AddListener(SetPower);
     }
     void OnEnable()
     {
@@ -66,8 +67,6 @@ public class ActionBtnMapLevel : MonoBehaviour {
 
 		index = PlayerPrefs.GetInt ("index");
 		TextCost.text = listMoney [index].ToString ();
-
-		BtnPow.onClick.AddListener(SetPower);
 
 
         LvPower.text = (PlayerPrefs.GetInt("PU", -1) + 1).ToString();

@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get => _name; set => _name = value; }
 
-        public int GetInstanceID() => id;
-
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
@@ -229,8 +227,6 @@ namespace UnityEngine
 
         /// <summary>Moves in the object's own space.</summary>
         public void Translate(Vector3 translation) { position += rotation * translation; }
-
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
 
         /// <summary>Turns about the object's own axes, in degrees.</summary>
         public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }

@@ -59,10 +59,9 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1f;
         public bool isKinematic;
-        public float mass = 1f;
 
-        /// <summary>A force applied for one physics step.</summary>
-        public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
+        /// <summary>A force applied for one physics step to a body of mass 1.</summary>
+        public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
     }
 
     public static class Physics2D
