@@ -220,8 +220,9 @@ public static class Scenes
         shop.BtnFighterIcon = Make("BtnFighterIcon", root.transform);
         shop.ViewImage = Make("ViewImage", shop.TabFighters.transform).AddComponent<Image>();
         shop.LvFighter = MakeText("LvFighter", shop.TabFighters.transform);
-        shop.BtnBuy = MakeButton("BtnBuy", shop.TabFighters.transform, shop.BtnBuyOrUpFighter);
-        shop.EquipFighter = MakeButton("BtnEquip", shop.TabFighters.transform, shop.BtnEquipFighter);
+        // The buy and equip buttons stay shown whichever tab is open.
+        shop.BtnBuy = MakeButton("BtnBuy", root.transform, shop.BtnBuyOrUpFighter);
+        shop.EquipFighter = MakeButton("BtnEquip", root.transform, shop.BtnEquipFighter);
         shop.LstDamageFighter = Markers("DamageFighter", shop.TabFighters.transform, 10);
         for (int i = 0; i < 3; i++)
         {
@@ -233,8 +234,8 @@ public static class Scenes
         shop.BtnWingsIcon = Make("BtnWingsIcon", root.transform);
         shop.ViewWings = Make("ViewWings", shop.TabWings.transform).AddComponent<Image>();
         shop.LvWing = MakeText("LvWing", shop.TabWings.transform);
-        shop.BtnBuyWings = MakeButton("BtnBuyWings", shop.TabWings.transform, shop.BtnBuyOrUpWings);
-        shop.EquipWings = MakeButton("BtnEquipWings", shop.TabWings.transform, shop.BtnEquipWings);
+        shop.BtnBuyWings = MakeButton("BtnBuyWings", root.transform, shop.BtnBuyOrUpWings);
+        shop.EquipWings = MakeButton("BtnEquipWings", root.transform, shop.BtnEquipWings);
         shop.LstDamageWing = Markers("DamageWing", shop.TabWings.transform, 10);
         for (int i = 0; i < 5; i++)
         {

@@ -68,10 +68,21 @@ namespace UnityEngine.UI
         public bool interactable = true;
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
-        /// <summary>A player's click: ignored unless the button is active, enabled and interactable.</summary>
+        /// <summary>
+        /// A player's click: ignored unless the button is active, enabled and interactable; an
+        /// exception in a listener is logged, as the event system does.
+        /// </summary>
         public void OnPointerClick()
         {
-            if (isActiveAndEnabled && interactable) onClick.Invoke();
+            if (!isActiveAndEnabled || !interactable) return;
+            try
+            {
+                onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
     }
 
