@@ -313,7 +313,8 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
         {
             GameObject bullet = Body("DanEnemy" + i, p, "DanEnemy", 0.08f);
-            bullet.AddComponent<DanEnemy>();
+            // Past level 30 no band applies and a bullet keeps this value.
+            bullet.AddComponent<DanEnemy>().scoreDanEnemy = 60;
             danEnemy.Add(bullet);
         }
 

@@ -28,6 +28,9 @@ public class PlayTests : GameTest
         {
             PlayerPrefs.SetString("FightersInfor", StrongFighter);
             PlayerPrefs.SetInt("SelectedFighter", 2);
+            // Wing 3 at level 10: every pet shot does 50, whichever bullet was made last.
+            PlayerPrefs.SetString("WingsInfor", "{\"List\":[{\"Level\":1,\"Open\":true},{},{},{\"Level\":10,\"Open\":true},{}]}");
+            PlayerPrefs.SetInt("SelectedWing", 3);
         }
         PlayerPrefs.SetInt("Mode", mode);
         PlayerPrefs.SetInt("levelgame", level);
@@ -73,7 +76,7 @@ public class PlayTests : GameTest
                 EnemyShip enemy = Spawner.listobj[i].GetComponent<EnemyShip>();
                 spawned.Add(enemy.index);
                 // It starts where one of the entry paths starts (one frame along it).
-                Assert.Contains(Manager.VPath.Take(9), p => Vector3.Distance(p[0], enemy.transform.position) < 0.5f);
+                Assert.Contains(Manager.VPath.Take(9), p => (p[0] - enemy.transform.position).magnitude < 0.5f);
             }
             // Each kill adds the enemy's ScoreValue (10); an eaten star adds 5.
             int kills = tong - Spawner.tong, gain = PlayerControler.Ins.ScorePlayer - score;
@@ -120,7 +123,7 @@ public class PlayTests : GameTest
         Assert.Equal(boss.healthEnemy / boss.max_healthEnemy, Manager.HealthBoss.fillAmount, 4);
 
         // The last hit switches the collider off and starts 3.5 s of explosions before the win.
-        Assert.True(Sweep(() => !body.enabled, 30));
+        Assert.True(Sweep(() => !body.enabled, 30), $"boss {boss.healthEnemy} ship {Manager.cur_Health} over {Manager.isShowGameOver} dmg {DanControler.Instance.scoreDan}");
         Assert.True(boss.gameObject.activeSelf && Manager.thanhmauBoss.activeSelf);
         float start = Time.time;
         int score = PlayerControler.Ins.ScorePlayer;

@@ -26,7 +26,7 @@ public class RuleTests : GameTest
     [InlineData(16, 40)]
     [InlineData(21, 50)]
     [InlineData(30, 60)]
-    [InlineData(31, 0)] // above 30 the bullet keeps its earlier value: the prefab's 0
+    [InlineData(31, 60)] // above 30 the bullet keeps its earlier value: the prefab's
     public void EnemyBulletDamageFollowsTheLevelBand(int level, int damage)
     {
         LoadLevel(level);

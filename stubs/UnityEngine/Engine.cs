@@ -21,6 +21,8 @@ namespace UnityEngine
         static readonly Dictionary<Type, Messages> messages = new Dictionary<Type, Messages>();
         static bool loading;
         internal static double realTime;
+        // Frames of a float step add up a little short of the seconds they stand for.
+        const double Epsilon = 1e-6;
 
         sealed class InvokeEntry
         {
@@ -358,7 +360,7 @@ namespace UnityEngine
         {
             foreach (InvokeEntry e in invokes.ToArray())
             {
-                for (int guard = 0; !e.cancelled && e.at <= Time.now && guard < 1000; guard++)
+                for (int guard = 0; !e.cancelled && e.at <= Time.now + Epsilon && guard < 1000; guard++)
                 {
                     if (e.target.destroyed) e.cancelled = true;
                     else if (e.rate <= 0) e.cancelled = true;
@@ -435,7 +437,7 @@ namespace UnityEngine
             switch (co.waitingOn)
             {
                 case WaitForSeconds _:
-                    return Time.now >= co.resumeAt - 1e-9;
+                    return Time.now >= co.resumeAt - Epsilon;
                 case WaitUntil until:
                     try
                     {
