@@ -397,38 +397,26 @@ namespace UnityEngine
 
         static void Advance(Coroutine co)
         {
-            while (!co.done)
+            bool more;
+            try
             {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    co.done = true;
-                    return;
-                }
-                if (co.done) return;
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) co.done = true;
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    co.stack.Push(nested);
-                    continue;
-                }
-                co.waitingOn = yielded;
-                co.frameStarted = Time.frameCount;
-                if (yielded is WaitForSeconds wait) co.resumeAt = Time.now + wait.seconds;
+                more = co.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                co.done = true;
                 return;
             }
+            if (co.done) return;
+            if (!more)
+            {
+                co.done = true;
+                return;
+            }
+            co.waitingOn = co.routine.Current;
+            co.frameStarted = Time.frameCount;
+            if (co.waitingOn is WaitForSeconds wait) co.resumeAt = Time.now + wait.seconds;
         }
 
         static bool Ready(Coroutine co)
@@ -449,8 +437,6 @@ namespace UnityEngine
                         co.done = true;
                         return false;
                     }
-                case Coroutine other:
-                    return other.done;
                 default:
                     return true;
             }
