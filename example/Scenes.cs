@@ -276,7 +276,7 @@ public static class Scenes
         for (int i = 0; i < 40; i++)
         {
             GameObject go = Make("Level", content.transform);
-            go.AddComponent<Image>();
+            go.AddComponent<Image>().sprite = levels.lvPlay;
             go.AddComponent<Button>();
             levelitem item = go.AddComponent<levelitem>();
             item.star1 = Make("Star1", go.transform, active: false);

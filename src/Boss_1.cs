@@ -144,11 +144,11 @@ public class Boss_1 : MonoBehaviour
 		}
 	}
 
-	void TruMauBoss()
+	void TruMauBoss(Collider2D other)
 	{
-		// Each hit costs scoreDan health, whether it is a bullet or a rocket. Example: with max
+		// Each hit costs the scoreDan of the bullet or rocket that hit. Example: with max
 		// 100 and scoreDan 10, after three hits health is 70 and the bar shows 0.7.
-		health_Boss=health_Boss-DanControler.Instance.scoreDan;
+		health_Boss=health_Boss-other.GetComponent<DanControler>().scoreDan;
 		health_Bar=health_Boss/max_HealthBoss;
 		setHealthBar(health_Bar); 
 		// Health can end below zero; Image clamps the fill to the 0–1 range.
@@ -172,13 +172,13 @@ public class Boss_1 : MonoBehaviour
 			if(other.gameObject.tag=="BulletPlayer") 
 			{
 			ManagerController.Instance.ExplosionDan.Spawn(transform.position, transform.rotation);
-			   TruMauBoss();
+			   TruMauBoss(other);
 			   Destroy(other.gameObject);
 			}
 		    if(other.gameObject.tag=="Rocket") 
 			{
 			ManagerController.Instance.ExplosionDan.Spawn(transform.position, transform.rotation);
-			TruMauBoss();
+			TruMauBoss(other);
 			Destroy(other.gameObject);
 			}
 	}

@@ -429,7 +429,7 @@ public class EnemyShip : MonoBehaviour
             // left alive so it can keep hitting.
             ObjectPoolExtensions.Recycle(other);
             _render.color = vaChamColor;
-            TruMau();
+            TruMau(other);
             yield return new WaitForSeconds(0.15f);
             _render.color = Color.white;
         }
@@ -437,14 +437,14 @@ public class EnemyShip : MonoBehaviour
         {
             ObjectPoolExtensions.Spawn(ManagerController.Instance.ExplosionDan, other.transform.position + new Vector3(0, 0.2f, 0), other.transform.rotation);
             _render.color = vaChamColor;
-            TruMau();
+            TruMau(other);
             yield return new WaitForSeconds(0.15f);
             _render.color = Color.white;
         }
 
     }
 
-    void TruMau()
+    void TruMau(Collider2D other)
     {
         if (index == 13 || index == 14 || index == 15 || index == 16 || index == 17 || index == 18 || index == 19 || index == 20)
         {
@@ -453,7 +453,7 @@ public class EnemyShip : MonoBehaviour
                 // Damage is subtracted only while health is still above zero; the boss dies on the
                 // next hit after health reaches zero or below, not on the hit that empties it.
                 // Example: 14000 health and scoreDan 700 gives 13300 / 14000 = 0.95 on the bar.
-                healthEnemy -= DanControler.Instance.scoreDan;
+                healthEnemy -= other.GetComponent<DanControler>().scoreDan;
                 health_Bar = healthEnemy / max_healthEnemy;
                 setHealthBar(health_Bar);
             }
@@ -475,7 +475,7 @@ public class EnemyShip : MonoBehaviour
             // and the following hit triggers the explosion and EnemyDie.
             if (healthEnemy > 0)
             {
-                healthEnemy -= DanControler.Instance.scoreDan;
+                healthEnemy -= other.GetComponent<DanControler>().scoreDan;
             }
             else
             {

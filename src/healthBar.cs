@@ -121,9 +121,9 @@ public class healthBar : MonoBehaviour {
         
     }
 
-    void TruMau()
+    void TruMau(Collider2D other)
     {
-        ManagerController.Instance.cur_Health -= DanEnemy.Ins.scoreDanEnemy;
+        ManagerController.Instance.cur_Health -= other.GetComponent<DanEnemy>().scoreDanEnemy;
         calhealth = ManagerController.Instance.cur_Health / max_Health;
         setHealthBar(calhealth);
         if (ManagerController.Instance.cur_Health <= 0)
@@ -307,7 +307,7 @@ public class healthBar : MonoBehaviour {
             if (other.gameObject.tag == "DanEnemy"&& !statusBaoVe)
             {
                 ObjectPoolExtensions.Spawn(ExplosionDinhDan, transform.position, transform.rotation);
-                TruMau();
+                TruMau(other);
                 ObjectPoolExtensions.Recycle(other.gameObject);
                 CameraShake.Ins.shake = 0.05f;
                 StartCoroutine(Wait());

@@ -39,5 +39,9 @@ public class itemDanControl : MonoBehaviour {
         {
             Destroy(this.gameObject);
         }
+        else if (other.tag == "magnet")
+        {
+            duoi = true;
+        }
     }
 }

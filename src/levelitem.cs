@@ -22,9 +22,8 @@ public class levelitem : MonoBehaviour {
         GetComponent <Button>().onClick.AddListener(itemlevelclick);
         num = LevelControler.index;
         MaxLevel = PlayerPrefs.GetInt("MaxLevel");
-        int a = PlayerPrefs.GetInt("levelgame");
-        // Stars are shown only when the stored current level is at most the highest unlocked
-        // level.
+        int a = System.Convert.ToInt32(name);
+        // Each button shows the stars of its own level, only when that level is unlocked.
         if (a<= MaxLevel)
         {
             int Score = PlayerPrefs.GetInt("ScoreLevel" + a.ToString());
@@ -58,6 +57,7 @@ public class levelitem : MonoBehaviour {
             Time.timeScale = 1;
             SoundController.Instance.PlaySoundEffect(Sounds.button);
             PlayerPrefs.SetInt("statusDan", 1);
+            PlayerPrefs.SetInt("Mode", 0);
             PlayerPrefs.SetInt("levelgame", System.Convert.ToInt32(name));
             // Time scale is reset first because a paused game may have left it at zero.
             Application.LoadLevel("Lever1");

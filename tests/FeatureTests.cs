@@ -138,9 +138,11 @@ public class FeatureTests : GameTest
         // Beside the ship, out of reach of its Eat collider but inside the magnet.
         manager.listVatPham[4].Spawn(at + new Vector3(1.2f, 0, 0), Quaternion.identity);
         manager.StarDiem.Spawn(at + new Vector3(-1.2f, 0, 0), Quaternion.identity);
+        manager.listVatPham[2].Spawn(at + new Vector3(0.9f, -0.9f, 0), Quaternion.identity);
         Run(0.6f);
         Assert.Equal(70, manager.cur_Health);
         Assert.Equal(score + 5, PlayerControler.Ins.ScorePlayer);
+        Assert.Equal(2, PlayerControler.Ins.id);
     }
 
     [Theory]

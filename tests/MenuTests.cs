@@ -49,6 +49,7 @@ public class MenuTests : GameTest
     public void LevelMapOpensOnlyUnlockedLevels()
     {
         PlayerPrefs.SetInt("MaxLevel", 3);
+        PlayerPrefs.SetInt("Mode", 1);
         Load("MapLevel");
         Transform levels = Scenes.Get<LevelControler>().transform;
         Assert.Equal(Enumerable.Range(1, 40).Select(i => i.ToString()), levels.Cast<Transform>().Select(t => t.name));
@@ -61,6 +62,8 @@ public class MenuTests : GameTest
         Assert.Equal("Lever1", SceneManager.GetActiveScene().name);
         Assert.Equal(3, PlayerPrefs.GetInt("levelgame"));
         Assert.Equal(1, PlayerPrefs.GetInt("statusDan"));
+        // A level click plays a campaign game, even after an endless one.
+        Assert.False(ManagerController.Instance.Endless);
     }
 
     [Fact]
@@ -75,28 +78,27 @@ public class MenuTests : GameTest
         Assert.Same(map.lvBoss, SpriteOf("5"));
         Assert.Same(map.lvLock, SpriteOf("7"));
         Assert.Same(map.lvLock, SpriteOf("10"));
-        // The level being played keeps the sprite the scene gave it (lvPlay is never assigned).
-        Assert.Null(SpriteOf("3"));
+        // The level being played keeps the sprite the scene gave it: lvPlay.
+        Assert.Same(map.lvPlay, SpriteOf("3"));
         Assert.Equal("7", Scenes.Find("7").transform.GetChild(4).GetComponent<Text>().text);
     }
 
-    /// <summary>Every level button shows the stars of the saved levelgame's score.</summary>
-    [Theory]
-    [InlineData(1000, 2, "001")]
-    [InlineData(500, 2, "000")]
-    [InlineData(300, 2, "010")]
-    [InlineData(100, 2, "100")]
-    [InlineData(1000, 4, "000")]
-    public void LevelStarsFollowTheSavedScore(int score, int levelgame, string stars)
+    /// <summary>Each unlocked level button shows the stars of its own level's saved score.</summary>
+    [Fact]
+    public void LevelStarsFollowTheSavedScore()
     {
-        PlayerPrefs.SetInt("MaxLevel", 3);
-        PlayerPrefs.SetInt("levelgame", levelgame);
-        PlayerPrefs.SetInt("ScoreLevel" + levelgame, score);
+        PlayerPrefs.SetInt("MaxLevel", 4);
+        PlayerPrefs.SetInt("levelgame", 2);
+        // 500-999 match no branch; level 5 is locked.
+        int[] scores = { 1200, 350, 150, 500, 1000 };
+        for (int i = 0; i < scores.Length; i++) PlayerPrefs.SetInt("ScoreLevel" + (i + 1), scores[i]);
         Load("MapLevel");
-        foreach (levelitem item in Scenes.Objects.Select(o => o.GetComponent<levelitem>()).Where(i => i != null))
+        string[] stars = { "001", "010", "100" };
+        for (int level = 1; level <= 40; level++)
         {
+            levelitem item = Scenes.Find(level.ToString()).GetComponent<levelitem>();
             string shown = string.Concat(new[] { item.star1, item.star2, item.star3 }.Select(s => s.activeSelf ? '1' : '0'));
-            Assert.Equal(stars, shown);
+            Assert.Equal(level <= 3 ? stars[level - 1] : "000", shown);
         }
     }
 

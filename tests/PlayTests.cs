@@ -28,7 +28,7 @@ public class PlayTests : GameTest
         {
             PlayerPrefs.SetString("FightersInfor", StrongFighter);
             PlayerPrefs.SetInt("SelectedFighter", 2);
-            // Wing 3 at level 10: every pet shot does 50, whichever bullet was made last.
+            // Wing 3 at level 10: every pet shot does 50.
             PlayerPrefs.SetString("WingsInfor", "{\"List\":[{\"Level\":1,\"Open\":true},{},{},{\"Level\":10,\"Open\":true},{}]}");
             PlayerPrefs.SetInt("SelectedWing", 3);
         }
@@ -232,6 +232,8 @@ public class PlayTests : GameTest
         {
             DanControler dan = shot.Spawn(boss.transform.position, Quaternion.identity).GetComponent<DanControler>();
             Assert.Equal(170, dan.scoreDan);
+            // A weapon 1 shot (105) made after it changes nothing.
+            Scenes.Find("Dan2").Spawn(new Vector3(3f, -5f, 0), Quaternion.identity);
             score = PlayerControler.Ins.ScorePlayer;
             Engine.Step(Program.Step);
             Assert.True(dan == null, "the bullet is used up");

@@ -87,8 +87,13 @@ public class RuleTests : GameTest
         PlayerPrefs.SetInt("SelectedFighter", fighter);
         PlayerPrefs.SetInt("SelectedWing", wing);
         LoadLevel(1);
+        EnemyShip enemy = SpawnEnemy(0);
         GameObject shot = Scenes.Find(bullet).Spawn(new Vector3(3f, -5f, 0), Quaternion.identity);
         Assert.Equal(damage, shot.GetComponent<DanControler>().scoreDan);
+        // The hit takes the shot's own damage, though another kind of bullet was made after it.
+        Scenes.Find(bullet == "Dan2" ? "Dan1" : "Dan2").Spawn(new Vector3(-3f, -5f, 0), Quaternion.identity);
+        Engine.Step(Program.Step);
+        Assert.Equal(shot.tag == "Rocket" ? 0 : damage, enemy.max_healthEnemy - enemy.healthEnemy);
     }
 
     [Fact]
@@ -97,6 +102,7 @@ public class RuleTests : GameTest
         LoadLevel(1, mode: 1);
         Spawner.ReadNewRound(0);
         Assert.Equal((1, 50, 2000), (Spawner.LvEndless, Spawner.HealthEnemyEndless, Spawner.HealthBossEndless));
+        var bullets = new List<DanEnemy>();
         // LvEndless, enemy health (50 * 2^(Lv-1) up to Lv 6, then +100), boss health (+4000 up to Lv 8, then 40000).
         int[,] rounds =
         {
@@ -117,8 +123,12 @@ public class RuleTests : GameTest
             Assert.Equal(lv <= 7 ? 2f + 0.4f * lv : 4.5f, bullet.SpeedEndless, 4);
             enemy.gameObject.Recycle();
             boss.gameObject.Recycle();
-            bullet.gameObject.Recycle();
+            bullets.Add(bullet);
         }
+        // The round 2 bullet takes its own 30, though bullets of later rounds were made after it.
+        bullets[0].transform.position = PlayerControler.Ins.transform.position;
+        Engine.Step(Program.Step);
+        Assert.Equal(105f - 30, Manager.cur_Health);
     }
 
     [Fact]
