@@ -102,6 +102,9 @@ public class FeatureTests : GameTest
         manager.cur_Health = 50;
         Drop(manager.listVatPham[4], at);
         Assert.Equal(70, manager.cur_Health);
+        // The recycled copy dropped on the same spot heals again.
+        Drop(manager.listVatPham[4], at);
+        Assert.Equal(90, manager.cur_Health);
         int score = player.ScorePlayer;
         Drop(manager.StarDiem, at);
         Assert.Equal(score + 5, player.ScorePlayer);
@@ -417,7 +420,9 @@ public class FeatureTests : GameTest
         Drop(ManagerController.Instance.StarDiem, Ship.transform.position);
         ManagerController.Instance.cur_Health = 1;
         int posted = GPS.Ins.Posted.Count;
-        Drop(Scenes.Find("DanEnemy0"), Ship.transform.position);
+        // Five bullets in one step: the first ends the game, the rest find the ship gone.
+        for (int i = 0; i < 5; i++) Scenes.Find("DanEnemy0").Spawn(Ship.transform.position, Quaternion.identity);
+        Engine.Step(Program.Step);
         Assert.True(RunUntil(() => healthBar.Instance.popUpLost.activeSelf, 3.5f));
         int score = PlayerControler.Ins.ScorePlayer;
         Assert.True(score >= 5);
@@ -454,26 +459,16 @@ public class FeatureTests : GameTest
     [Fact]
     public void SaveFileRoundTripsAndMissingReadsDefault()
     {
-        string old = Application.persistentDataPath;
-        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid())).FullName;
-        Application.persistentDataPath = dir;
-        try
-        {
-            ReadWriteFile.SaveList(new Progress { Level = 7, Name = "ace", Stars = { 3, 1 } }, "progress");
-            Assert.True(File.Exists(Path.Combine(dir, "progress.sk")));
-            Progress back = ReadWriteFile.ReadList<Progress>("progress");
-            Assert.Equal(7, back.Level);
-            Assert.Equal("ace", back.Name);
-            Assert.Equal(new[] { 3, 1 }, back.Stars);
-            ReadWriteFile.DeleteFile("progress");
-            Assert.False(File.Exists(Path.Combine(dir, "progress.sk")));
-            Assert.Null(ReadWriteFile.ReadList<Progress>("progress"));
-        }
-        finally
-        {
-            Application.persistentDataPath = old;
-            Directory.Delete(dir, true);
-        }
+        string dir = Application.persistentDataPath;
+        ReadWriteFile.SaveList(new Progress { Level = 7, Name = "ace", Stars = { 3, 1 } }, "progress");
+        Assert.True(File.Exists(Path.Combine(dir, "progress.sk")));
+        Progress back = ReadWriteFile.ReadList<Progress>("progress");
+        Assert.Equal(7, back.Level);
+        Assert.Equal("ace", back.Name);
+        Assert.Equal(new[] { 3, 1 }, back.Stars);
+        ReadWriteFile.DeleteFile("progress");
+        Assert.False(File.Exists(Path.Combine(dir, "progress.sk")));
+        Assert.Null(ReadWriteFile.ReadList<Progress>("progress"));
     }
 
     // ---- 20. Moving backgrounds ----

@@ -14,8 +14,12 @@ public abstract class GameTest : IDisposable
 {
     protected readonly List<string> Errors = new List<string>();
 
+    /// <summary>A new folder for this run's saves: the player's own are never read or changed.</summary>
+    static readonly string SaveFolder = System.IO.Directory.CreateTempSubdirectory("game-test-").FullName;
+
     protected GameTest()
     {
+        Application.persistentDataPath = SaveFolder;
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(7);

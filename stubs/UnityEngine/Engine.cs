@@ -212,6 +212,7 @@ namespace UnityEngine
         static void Deactivate(GameObject go)
         {
             if (go.activeInHierarchy) return;
+            Physics2D.Forget(go);
             foreach (MonoBehaviour mb in BehavioursOf(go))
             {
                 StopCoroutines(mb);

@@ -140,6 +140,7 @@ namespace UnityEngine
                 if (_enabled == value) return;
                 _enabled = value;
                 if (this is MonoBehaviour mb) Engine.EnabledChanged(mb);
+                else if (!value && this is Collider2D col) Physics2D.Forget(col);
             }
         }
 

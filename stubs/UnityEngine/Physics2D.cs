@@ -1,7 +1,8 @@
 // Plain stand-in for the Unity engine (no Unity engine runs on these machines): 2D trigger
 // physics. Each step moves the rigidbodies, then two active, enabled colliders that start to
 // overlap, one of them on an object with a Rigidbody2D, get OnTriggerEnter2D on both sides, and
-// OnTriggerExit2D when they part.
+// OnTriggerExit2D when they part. A pair is sent only while both are still on; turning an object
+// or a collider off ends its contacts, so back on where it touches it enters anew.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,15 +114,24 @@ namespace UnityEngine
             var exited = _contacts.Where(kv => !now.ContainsKey(kv.Key)).Select(kv => kv.Value)
                 .Where(pair => Live(pair.a) && Live(pair.b)).ToList();
             _contacts = now;
-            foreach (var (a, b) in entered)
+            foreach (var (a, b) in entered) Deliver(a, b, true);
+            foreach (var (a, b) in exited) Deliver(a, b, false);
+        }
+
+        static void Deliver(Collider2D a, Collider2D b, bool enter)
+        {
+            if (!Live(a) || !Live(b)) return;
+            Engine.SendTrigger(a.gameObject, enter, b);
+            Engine.SendTrigger(b.gameObject, enter, a);
+        }
+
+        /// <summary>Ends the contacts of a collider, or of the colliders on a game object.</summary>
+        internal static void Forget(Object off)
+        {
+            foreach (var pair in _contacts.Where(kv => kv.Value.a == off || kv.Value.b == off
+                || kv.Value.a.gameObject == off || kv.Value.b.gameObject == off).ToList())
             {
-                Engine.SendTrigger(a.gameObject, true, b);
-                Engine.SendTrigger(b.gameObject, true, a);
-            }
-            foreach (var (a, b) in exited)
-            {
-                Engine.SendTrigger(a.gameObject, false, b);
-                Engine.SendTrigger(b.gameObject, false, a);
+                _contacts.Remove(pair.Key);
             }
         }
 

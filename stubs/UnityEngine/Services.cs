@@ -130,8 +130,14 @@ namespace UnityEngine
         /// <summary>True once a script has asked the application to quit.</summary>
         public static bool quitRequested { get; set; }
 
-        public static string persistentDataPath { get; set; } =
-            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-data-" + Environment.ProcessId)).FullName;
+        internal static string saveFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SpaceShooter");
+
+        /// <summary>The game's save folder, the same in every run; made when first asked for.</summary>
+        public static string persistentDataPath
+        {
+            get => Directory.CreateDirectory(saveFolder).FullName;
+            set => saveFolder = value;
+        }
 
         public static void Quit() { quitRequested = true; }
 
@@ -150,17 +156,51 @@ namespace UnityEngine
     }
 
     /// <summary>Kept for the life of the process.</summary>
+    /// <summary>Kept in PlayerPrefs.json in the save folder: read at first use, written on each change.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+        static Dictionary<string, object> _values;
+        static string _folder, _file;
+
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (_folder != Application.saveFolder)
+                {
+                    _folder = Application.saveFolder;
+                    _file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+                    _values = new Dictionary<string, object>();
+                    if (File.Exists(_file))
+                    {
+                        foreach (var pair in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(_file)))
+                        {
+                            _values[pair.Key] = pair.Value.ValueKind == JsonValueKind.Number ? pair.Value.GetInt32() : pair.Value.GetString();
+                        }
+                    }
+                }
+                return _values;
+            }
+        }
+
+        static void Set(string key, object value)
+        {
+            Values[key] = value;
+            File.WriteAllText(_file, JsonSerializer.Serialize(_values));
+        }
 
         public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static void SetInt(string key, int value) { _values[key] = value; }
+        public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static void SetInt(string key, int value) { Set(key, value); }
         public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetString(string key, string value) { _values[key] = value; }
-        public static void DeleteAll() { _values.Clear(); }
+        public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetString(string key, string value) { Set(key, value); }
+
+        public static void DeleteAll()
+        {
+            Values.Clear();
+            File.WriteAllText(_file, "{}");
+        }
     }
 
     /// <summary>The public fields of [Serializable] classes.</summary>
