@@ -102,7 +102,7 @@ public class RuleTests : GameTest
         LoadLevel(1, mode: 1);
         Spawner.ReadNewRound(0);
         Assert.Equal((1, 50, 2000), (Spawner.LvEndless, Spawner.HealthEnemyEndless, Spawner.HealthBossEndless));
-        var bullets = new List<DanEnemy>();
+        DanEnemy first = null;
         // LvEndless, enemy health (50 * 2^(Lv-1) up to Lv 6, then +100), boss health (+4000 up to Lv 8, then 40000).
         int[,] rounds =
         {
@@ -123,10 +123,10 @@ public class RuleTests : GameTest
             Assert.Equal(lv <= 7 ? 2f + 0.4f * lv : 4.5f, bullet.SpeedEndless, 4);
             enemy.gameObject.Recycle();
             boss.gameObject.Recycle();
-            bullets.Add(bullet);
+            first ??= bullet;
         }
         // The round 2 bullet takes its own 30, though bullets of later rounds were made after it.
-        bullets[0].transform.position = PlayerControler.Ins.transform.position;
+        first.transform.position = PlayerControler.Ins.transform.position;
         Engine.Step(Program.Step);
         Assert.Equal(105f - 30, Manager.cur_Health);
     }

@@ -155,7 +155,6 @@ namespace UnityEngine
         public static void LogException(Exception e) => Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception);
     }
 
-    /// <summary>Kept for the life of the process.</summary>
     /// <summary>Kept in PlayerPrefs.json in the save folder: read at first use, written on each change.</summary>
     public static class PlayerPrefs
     {
@@ -183,23 +182,19 @@ namespace UnityEngine
             }
         }
 
-        static void Set(string key, object value)
-        {
-            Values[key] = value;
-            File.WriteAllText(_file, JsonSerializer.Serialize(_values));
-        }
+        static void Save() => File.WriteAllText(_file, JsonSerializer.Serialize(_values));
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetString(string key, string value) { Set(key, value); }
+        public static void SetString(string key, string value) { Values[key] = value; Save(); }
 
         public static void DeleteAll()
         {
             Values.Clear();
-            File.WriteAllText(_file, "{}");
+            Save();
         }
     }
 
