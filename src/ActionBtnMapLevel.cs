@@ -166,12 +166,12 @@ public class ActionBtnMapLevel : MonoBehaviour {
     {
 		if (PlayerPrefs.GetInt ("PU", -1) < 9)
 		{
-			scoredan = PlayerPrefs.GetInt ("ScoreDan");
-			PlayerPrefs.SetInt ("ScoreDan", scoredan + 10);
 			index = PlayerPrefs.GetInt ("index");
 
 			 MaxMoney = PlayerPrefs.GetInt ("Money");
 			if (MaxMoney >= listMoney [index]) {
+				scoredan = PlayerPrefs.GetInt ("ScoreDan");
+				PlayerPrefs.SetInt ("ScoreDan", scoredan + 10);
 				MaxMoney -= listMoney [index];
 				TextCost.text = listMoney [index + 1].ToString ();
 

@@ -147,7 +147,9 @@ public class Boss_1 : MonoBehaviour
 	void TruMauBoss(Collider2D other)
 	{
 		// Each hit costs the scoreDan of the bullet or rocket that hit. Example: with max
-		// 100 and scoreDan 10, after three hits health is 70 and the bar shows 0.7.
+		// 100 and scoreDan 10, after three hits health is 70 and the bar shows 0.7. Destroy waits
+		// for the frame's end, so a later hit in the frame of the death finds no health left.
+		if(health_Boss<=0) return;
 		health_Boss=health_Boss-other.GetComponent<DanControler>().scoreDan;
 		health_Bar=health_Boss/max_HealthBoss;
 		setHealthBar(health_Bar); 
@@ -156,6 +158,7 @@ public class Boss_1 : MonoBehaviour
 		{
 			PlayerControler.Ins.ScorePlayer+=ScoreValue;
 			healthBar.Instance.ShowDiem();
+			Destroy(mauboss.gameObject);
 			Destroy(gameObject);
 		}
 	}

@@ -27,9 +27,9 @@ public class DanPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Update spawns bullets every frame, independently of the invoke above and of fireRate.
+    /// Spawns one volley on each call of the invoke above, every 0.2 s.
     /// </summary>
-    private void Update()
+    private void SpawnDan()
     {
         if (ManagerController.Instance.isShowWin == false)
         {
@@ -69,9 +69,9 @@ public class DanPlayer : MonoBehaviour
                 {
                     // Status 3 fires three shots. Types 0 and 1 tilt the outer shots, and type 2
                     // pushes the middle shot 0.3 ahead instead.
-                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(0.2f,1f,1f),3f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(0.2f,1f,1f),3f,0f) ));
                     bullet_player[IDBull].Spawn(transform.position,transform.rotation );
-                    bullet_player[IDBull].Spawn(transform.position - new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(-0.2f,1f,1f),3f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position - new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(-0.2f,1f,1f),3f,0f) ));
                 }
                 else if (IDBull == 2)
                 {
@@ -81,9 +81,9 @@ public class DanPlayer : MonoBehaviour
                 }
                 else if (IDBull == 0)
                 {
-                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(0.4f,1f,1f),1.5f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(0.4f,1f,1f),1.5f,0f) ));
                     bullet_player[IDBull].Spawn(transform.position,transform.rotation);
-                    bullet_player[IDBull].Spawn(transform.position- new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(-0.4f,1f,1f),1.5f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position- new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(-0.4f,1f,1f),1.5f,0f) ));
                 }
             
             
@@ -93,10 +93,10 @@ public class DanPlayer : MonoBehaviour
             {
                 if (IDBull == 1)
                 {
-                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(0.3f,1f,1f),3f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(0.3f,1f,1f),3f,0f) ));
                     bullet_player[IDBull].Spawn(transform.position -new Vector3(0.1f , 0 ,0),transform.rotation);
                     bullet_player[IDBull].Spawn(transform.position -new Vector3(-0.1f , 0 ,0),transform.rotation );
-                    bullet_player[IDBull].Spawn(transform.position - new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(-0.3f,1f,1f),3f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position - new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(-0.3f,1f,1f),3f,0f) ));
                 }
                 else if (IDBull == 2)
                 {
@@ -107,10 +107,10 @@ public class DanPlayer : MonoBehaviour
                 }
                 else if (IDBull == 0)
                 {
-                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(0.4f,1f,1f),1.5f,0f) ));
-                    bullet_player[IDBull].Spawn(transform.position -new Vector3(0.1f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(0.2f,1f,1f),2f,0f) ));
-                    bullet_player[IDBull].Spawn(transform.position -new Vector3(-0.1f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(-0.2f,1f,1f),2f,0f) ));
-                    bullet_player[IDBull].Spawn(transform.position- new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(transform.position,new Vector3(-0.4f,1f,1f),1.5f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position - new Vector3(0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(0.4f,1f,1f),1.5f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position -new Vector3(0.1f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(0.2f,1f,1f),2f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position -new Vector3(-0.1f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(-0.2f,1f,1f),2f,0f) ));
+                    bullet_player[IDBull].Spawn(transform.position- new Vector3(-0.2f , 0 ,0),Quaternion.LookRotation(Vector3.RotateTowards(Vector3.up,new Vector3(-0.4f,1f,1f),1.5f,0f) ));
                 }
             
             

@@ -135,7 +135,7 @@ public class EndlessController : MonoBehaviour
             _indexTurnEnemy++;
             dem = 0;
         }
-        if (_indexValue == NumMaxIndex)
+        if (dem == 0)
         {
             CancelInvoke("SpawnEnemy");
         }

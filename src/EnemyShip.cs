@@ -1157,7 +1157,7 @@ public class EnemyShip : MonoBehaviour
         ObjectPoolExtensions.Spawn(_danSpawn, transform.position, Quaternion.Euler(0, 0, -40));
         ObjectPoolExtensions.Spawn(_danSpawn, transform.position, Quaternion.Euler(0, 0, -80));
         ObjectPoolExtensions.Spawn(_danSpawn, transform.position, Quaternion.Euler(0, 0, -120));
-        ObjectPoolExtensions.Spawn(_danSpawn, transform.position, Quaternion.Euler(0, 0, -140));
+        ObjectPoolExtensions.Spawn(_danSpawn, transform.position, Quaternion.Euler(0, 0, -160));
         yield return new WaitForSeconds(0.15f);
 
         ObjectPoolExtensions.Spawn(_danSpawn, transform.position, Quaternion.Euler(0, 0, 170));

@@ -10,9 +10,10 @@ public class ReadWriteFile{
         try
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream stream = File.Create(Application.persistentDataPath + "/" + fileName + defaultExtention);
-            bf.Serialize(stream, data);
-            stream.Close();
+            using (FileStream stream = File.Create(Application.persistentDataPath + "/" + fileName + defaultExtention))
+            {
+                bf.Serialize(stream, data);
+            }
         }
         catch (System.Exception e)
         {
@@ -27,9 +28,10 @@ public class ReadWriteFile{
             T data;
 
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream stream = File.Open(Application.persistentDataPath + "/" + fileName + defaultExtention, FileMode.Open);
-            data = (T)bf.Deserialize(stream);
-            stream.Close();
+            using (FileStream stream = File.Open(Application.persistentDataPath + "/" + fileName + defaultExtention, FileMode.Open))
+            {
+                data = (T)bf.Deserialize(stream);
+            }
             return data;
         }
         return (T)System.Convert.ChangeType(null,typeof(T));

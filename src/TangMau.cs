@@ -10,7 +10,7 @@ public class TangMau : MonoBehaviour {
     {    
       if(other.gameObject.tag == "Eat")
         {
-            ManagerController.Instance.cur_Health += 20;
+            ManagerController.Instance.cur_Health = System.Math.Min(ManagerController.Instance.cur_Health + 20, healthBar.Instance.max_Health);
             healthBar.Instance.calhealth = ManagerController.Instance.cur_Health / healthBar.Instance.max_Health;
             healthBar.Instance.setHealthBar(healthBar.Instance.calhealth);
             ObjectPoolExtensions.Recycle(this.gameObject);

@@ -3,7 +3,7 @@ using UnityEngine;
 public class laserGreenShot : MonoBehaviour {
 
     // Use this for initialization
-    void Start ()
+    void OnEnable ()
     {
      
         Invoke("Destroyobj", 0.3f);

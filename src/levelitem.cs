@@ -27,13 +27,12 @@ public class levelitem : MonoBehaviour {
         if (a<= MaxLevel)
         {
             int Score = PlayerPrefs.GetInt("ScoreLevel" + a.ToString());
-            // Scores from 500 to 999 and below 100 match no branch, so the stars keep their scene
-            // state.
+            // Scores below 100 match no branch, so the stars keep their scene state.
             if (Score>=1000)
             {
                 star3.SetActive(true);
             }else
-            if (Score >=300 && Score < 500)
+            if (Score >=300 && Score < 1000)
             {
                 star2.SetActive(true);
                 star1.SetActive(false);

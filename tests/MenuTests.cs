@@ -51,6 +51,8 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("MaxLevel", 3);
         PlayerPrefs.SetInt("Mode", 1);
         Load("MapLevel");
+        // A second map in the same session numbers its buttons from 1 again.
+        Load("MapLevel");
         Transform levels = Scenes.Get<LevelControler>().transform;
         Assert.Equal(Enumerable.Range(1, 40).Select(i => i.ToString()), levels.Cast<Transform>().Select(t => t.name));
 
@@ -89,16 +91,16 @@ public class MenuTests : GameTest
     {
         PlayerPrefs.SetInt("MaxLevel", 4);
         PlayerPrefs.SetInt("levelgame", 2);
-        // 500-999 match no branch; level 5 is locked.
+        // Level 5 is locked.
         int[] scores = { 1200, 350, 150, 500, 1000 };
         for (int i = 0; i < scores.Length; i++) PlayerPrefs.SetInt("ScoreLevel" + (i + 1), scores[i]);
         Load("MapLevel");
-        string[] stars = { "001", "010", "100" };
+        string[] stars = { "001", "010", "100", "010" };
         for (int level = 1; level <= 40; level++)
         {
             levelitem item = Scenes.Find(level.ToString()).GetComponent<levelitem>();
             string shown = string.Concat(new[] { item.star1, item.star2, item.star3 }.Select(s => s.activeSelf ? '1' : '0'));
-            Assert.Equal(level <= 3 ? stars[level - 1] : "000", shown);
+            Assert.Equal(level <= 4 ? stars[level - 1] : "000", shown);
         }
     }
 
@@ -128,6 +130,7 @@ public class MenuTests : GameTest
 
         // One short of the next cost: nothing is paid or raised.
         Click("BtnPow");
+        Assert.Equal(10, PlayerPrefs.GetInt("ScoreDan"));
         Assert.Equal(cost[4] - 1, PlayerPrefs.GetInt("Money"));
         Assert.Equal(3, PlayerPrefs.GetInt("PU"));
         Assert.Equal(4, PlayerPrefs.GetInt("index"));

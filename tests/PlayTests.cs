@@ -242,6 +242,7 @@ public class PlayTests : GameTest
         // 1000 health: the sixth hit of 170 kills it and pays its ScoreValue.
         Assert.True(boss == null);
         Assert.Equal(0f, bar.fillAmount);
+        Assert.True(bar == null, "the bar goes with the boss");
         Assert.Equal(score + 500, PlayerControler.Ins.ScorePlayer);
         Assert.Equal((score + 500).ToString(), healthBar.Instance.ScorePlayer.text);
     }
@@ -268,6 +269,15 @@ public class PlayTests : GameTest
         Assert.True(boom.activeSelf);
         Assert.True(RunUntil(() => !boom.activeSelf, 0.1f));
         Assert.Same(boom, effect.Spawn(Vector3.zero, Quaternion.identity));
+        // A laser shot recycles itself 0.3 s after each spawn, reused copies too.
+        GameObject laser = new GameObject("Laser");
+        laser.SetActive(false);
+        laser.AddComponent<laserGreenShot>();
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject copy = laser.Spawn(Vector3.zero, Quaternion.identity);
+            Assert.True(RunUntil(() => !copy.activeSelf, 0.35f));
+        }
 
         // Player shots placed on every enemy win the level; enemy bullets left then burst.
         GameObject shot = Scenes.Find("Dan1");

@@ -165,6 +165,32 @@ public class RuleTests : GameTest
         Assert.Equal(3, Spawner.listobj[5].GetComponent<EnemyShip>().index);
     }
 
+    /// <summary>EndlessController starts each wave once the one before is spawned.</summary>
+    [Fact]
+    public void EndlessControllerSpawnsEveryWave()
+    {
+        LoadLevel(1);
+        EndlessController endless = new GameObject("Endless").AddComponent<EndlessController>();
+        endless.enemy = Spawner.enemy;
+        endless.listobj = new List<GameObject>();
+        Assert.True(RunUntil(() => endless._indexTurnEnemy == Manager.listInt.Count, 20f));
+        Assert.Equal(Manager.listInt.Sum(w => w.Count), endless.listobj.Count);
+    }
+
+    /// <summary>DanPlayer fires one volley every 0.2 s, not every frame.</summary>
+    [Fact]
+    public void DanPlayerFiresOnItsInvoke()
+    {
+        LoadLevel(1);
+        GameObject gun = new GameObject("Gun");
+        gun.SetActive(false);
+        gun.transform.position = new Vector3(3f, -5f, 0);
+        gun.AddComponent<DanPlayer>().bullet_player = Enumerable.Repeat(Scenes.Find("Dan1"), 3).ToList();
+        gun.SetActive(true);
+        Run(0.9f);
+        Assert.Equal(5, PlayTests.InPlay<DanControler>().Count(d => d.transform.position.x == 3f));
+    }
+
     [Fact]
     public void TouchingABossOneLosesAtOnce()
     {
