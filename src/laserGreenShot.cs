@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class laserGreenShot : MonoBehaviour {
 
-    // Use this for initialization
+    // Runs on each spawn from the pool.
     void OnEnable ()
     {
      
