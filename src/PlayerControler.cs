@@ -14,7 +14,6 @@ public class PlayerControler : MonoBehaviour
     public GameObject pet2;
     public int id;
     public float speed;
-    private Vector3 abc;
     public Boundary boundary;
     public GameObject Explosion;
 
@@ -71,8 +70,7 @@ public class PlayerControler : MonoBehaviour
                 
                 if ((PlayerPos.x < _maxX) && (PlayerPos.x > -_maxX) && PlayerPos.y < (_maxY - 0.5f) && PlayerPos.y > (-_maxY + 1f))
                 {
-                    abc = PlayerPos;
-                    transform.position = Vector2.Lerp(transform.position, abc, Time.deltaTime * speed);
+                    transform.position = Vector2.Lerp(transform.position, PlayerPos, Time.deltaTime * speed);
                 }
                 oldPos = _newPos;
             }
@@ -98,8 +96,7 @@ public class PlayerControler : MonoBehaviour
           
                     if ((PlayerPos.x < _maxX) && (PlayerPos.x > -_maxX) && PlayerPos.y < (_maxY - 0.5f) && PlayerPos.y > (-_maxY + 0.5f))
                     {
-                        abc = PlayerPos;
-                        transform.position = Vector2.Lerp(transform.position, abc, Time.deltaTime * speed);
+                        transform.position = Vector2.Lerp(transform.position, PlayerPos, Time.deltaTime * speed);
                     }
                     oldPos = _newPos;
                 }
