@@ -49,8 +49,7 @@ public class ActionBtnMapLevel : MonoBehaviour {
 
         CreatLevelUp();
 
-        int test = PlayerPrefs.GetInt("Money");
-        money.text = "" + test;
+        money.text = "" + PlayerPrefs.GetInt("Money");
         Time.timeScale = 1;
 		if (PlayerPrefs.GetInt ("SelectedFighter", 0) == 1) {
             
@@ -213,8 +212,8 @@ public class ActionBtnMapLevel : MonoBehaviour {
     {
 		listMoney = new List<int>();
         var mapData = Resources.Load("upgrade") as TextAsset;
-        var readR = mapData.text.Split(',');
-        foreach (var element in readR)
+        var values = mapData.text.Split(',');
+        foreach (var element in values)
         {
 			this.listMoney.Add (System.Convert.ToInt32 (element));
         }

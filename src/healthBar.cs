@@ -91,8 +91,8 @@ public class healthBar : MonoBehaviour {
 
     public void ReadDataFighter()
     {
-        var list = PlayerPrefs.GetString(Key);
-        if (list == string.Empty)
+        var json = PlayerPrefs.GetString(Key);
+        if (json == string.Empty)
         {
             for (int i = 0; i < 3; i++)
             {
@@ -103,7 +103,7 @@ public class healthBar : MonoBehaviour {
         }
         else
         {
-            LstFighterInfor = JsonUtility.FromJson<ListFighter>(list);
+            LstFighterInfor = JsonUtility.FromJson<ListFighter>(json);
         }
     }
 

@@ -22,11 +22,11 @@ public class levelitem : MonoBehaviour {
         GetComponent <Button>().onClick.AddListener(itemlevelclick);
         num = LevelControler.index;
         MaxLevel = PlayerPrefs.GetInt("MaxLevel");
-        int a = System.Convert.ToInt32(name);
+        int level = System.Convert.ToInt32(name);
         // Each button shows the stars of its own level, only when that level is unlocked.
-        if (a<= MaxLevel)
+        if (level<= MaxLevel)
         {
-            int Score = PlayerPrefs.GetInt("ScoreLevel" + a.ToString());
+            int Score = PlayerPrefs.GetInt("ScoreLevel" + level.ToString());
             // Scores below 100 match no branch, so the stars keep their scene state.
             if (Score>=1000)
             {
