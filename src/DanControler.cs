@@ -33,8 +33,8 @@ public class DanControler : MonoBehaviour
     private int IdPet;
     private void Awake()
     {
-        // Last enabled bullet wins; with pooling, Instance points at whichever bullet was enabled
-        // most recently.
+        // Set in Awake, so Instance is the bullet created last; a pooled bullet enabled again
+        // does not take it back.
         Instance = this;
         _trans = transform;
     }
